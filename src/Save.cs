@@ -18,16 +18,14 @@ public class Save
     public static string save_path = "Plane_Data.json";
     public static void SavePlaneJson(Data data)
     {
-        // The file name is appended with no separator, so it lands next to the data folder and not
-        // inside it.
-        string filePath = Application.persistentDataPath + save_path;
+        string filePath = Path.Combine(Application.persistentDataPath, save_path);
         string dataAsJson = JsonUtility.ToJson(data, true);
         File.WriteAllText(filePath, dataAsJson);  //写入
     }
 
     public static Data LoadPlaneJson()
     {
-        string filePath = Application.persistentDataPath + save_path;
+        string filePath = Path.Combine(Application.persistentDataPath, save_path);
 
         if (File.Exists(filePath))
         {

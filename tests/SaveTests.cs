@@ -1,0 +1,28 @@
+using System.IO;
+using System.Linq;
+using UnityEngine;
+using Xunit;
+
+[assembly: CollectionBehavior(DisableTestParallelization = true)]
+
+public class SaveTests
+{
+    // Job 5: with no file, ten levels and six planes with the first of each unlocked, saved at once.
+    [Fact]
+    public void NoFileCreatesFirstLevelAndPlaneUnlockedThenReadsBackWhatWasSaved()
+    {
+        foreach (string f in Directory.GetFiles(Application.persistentDataPath)) File.Delete(f);
+
+        Data d = Save.LoadPlaneJson();
+        Assert.Equal(new[] { true }.Concat(Enumerable.Repeat(false, 9)), d.level_lock_data);
+        Assert.Equal(new[] { true }.Concat(Enumerable.Repeat(false, 5)), d.plane_lock_data);
+        Assert.Equal(0, d.cur_plane);
+
+        d.level_lock_data[3] = true;
+        d.cur_plane = 2;
+        Save.SavePlaneJson(d);
+        Data back = Save.LoadPlaneJson();
+        Assert.True(back.level_lock_data[3]);
+        Assert.Equal(2, back.cur_plane);
+    }
+}
