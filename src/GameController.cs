@@ -58,7 +58,7 @@ public class GameController : MonoBehaviour
     }
     public void onChangeLanguage(bool is_CN)
     {
-        Common.is_CN = false;
+        Common.is_CN = is_CN;
     }
 
     /// <summary>

@@ -53,7 +53,7 @@ public class Main : MonoBehaviour
     }
     public void Btn_CN(Transform btn)
     {
-        Common.is_CN = false;
+        Common.is_CN = true;
 
         btn.GetChild(0).gameObject.SetActive(false);
         btn.GetChild(1).gameObject.SetActive(false);

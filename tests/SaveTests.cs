@@ -3,17 +3,17 @@ using System.Linq;
 using UnityEngine;
 using Xunit;
 
-[assembly: CollectionBehavior(DisableTestParallelization = true)]
-
 public class SaveTests
 {
     // Job 5: with no file, ten levels and six planes with the first of each unlocked, saved at once.
     [Fact]
     public void NoFileCreatesFirstLevelAndPlaneUnlockedThenReadsBackWhatWasSaved()
     {
-        foreach (string f in Directory.GetFiles(Application.persistentDataPath)) File.Delete(f);
+        string file = Path.Combine(Application.persistentDataPath, Save.save_path);
+        File.Delete(file);
 
         Data d = Save.LoadPlaneJson();
+        Assert.True(File.Exists(file));
         Assert.Equal(new[] { true }.Concat(Enumerable.Repeat(false, 9)), d.level_lock_data);
         Assert.Equal(new[] { true }.Concat(Enumerable.Repeat(false, 5)), d.plane_lock_data);
         Assert.Equal(0, d.cur_plane);
