@@ -22,6 +22,7 @@ public static class Scenes
     public static Plane plane;
     public static Transform ground;
     public static GameTime gameTime;
+    public static Transform ui;
     public static test pointerTest;
     static readonly List<GameObject> triggers = new List<GameObject>();
     static bool landed;
@@ -153,7 +154,7 @@ public static class Scenes
         cam.AddComponent<Camera>();
         cam.AddComponent<SmoothFollowCSharp>().all_target = new[] { p.transform };
 
-        Transform ui = Make("Canvas").transform;
+        ui = Make("Canvas").transform;
         JoyStick stick = Add<JoyStick>("JoyStick", ui);
         stick.transform.position = new Vector3(150f, 150f, 0f);
         stick.bg = Make("Bg", stick.transform).AddComponent<RectTransform>();

@@ -13,7 +13,7 @@ public class Common
     public static int cur_AirPlane = 0;
     public static bool is_win = true;
     public static string[] game_text = new string[] { "成功起飞", "穿过一座山脉", "穿过一个记分点", "穿过三个记分点", "在规定时间内穿过一个记分点", "在规定时间内穿过三个记分点", "在油量不足的情况穿过两个记分点", "在油量不足的情况穿过五个记分点", "在规定时间内穿过八个记分点", "在规定时间内穿过十个记分点" };
-    public static string[] en_game_text = new string[] { "Successful take-off", "Through a mountain range", "Go through a scoring point", "Through three scoring points", "To cross a scoring point in time", "To cross a scoring point in time", "Crossing two points in low fuel", "Go through the five points when you run low on fuel", "Go through eight points in the allotted time", "Go through ten points in the allotted time" };
+    public static string[] en_game_text = new string[] { "Successful take-off", "Through a mountain range", "Go through a scoring point", "Through three scoring points", "To cross a scoring point in time", "To cross three scoring points in time", "Crossing two points in low fuel", "Go through the five points when you run low on fuel", "Go through eight points in the allotted time", "Go through ten points in the allotted time" };
     /// <summary>
     /// Countdown seconds for levels that show a timer; zero entries belong to levels where the
     /// clock counts up instead.

@@ -180,7 +180,7 @@ public class MenuTests
         string Task(int lv) { return s.pan_selectLv.GetChild(lv - 1).GetChild(1).GetComponent<Text>().text; }
         Assert.Same(s.Img_lock, Tile(1).sprite);
         Assert.NotSame(s.Img_lock, Tile(2).sprite);
-        Assert.Equal("Task：Through three scoring points", Task(4));
+        Assert.Equal("Task：To cross three scoring points in time", Task(6));
         Assert.Equal("Stay tuned for", Task(11));
 
         s.SelectLevel(11);

@@ -44,13 +44,17 @@ namespace UnityEngine
         /// <summary>host: adding a RectTransform replaces the new object's Transform.</summary>
         public T AddComponent<T>() where T : Component, new()
         {
-            T c = new T();
+            T c = Attach(new T());
             if (c is Transform t)
             {
-                components.Remove(transform);
+                Transform old = transform;
+                components.Remove(old);
                 transform = t;
+                t.parent = old.parent;
+                t.localPosition = old.localPosition;
+                old.parent = null;
             }
-            return Attach(c);
+            return c;
         }
 
         T Attach<T>(T c) where T : Component
