@@ -16,6 +16,15 @@ public class FlightTests
         Assert.True(Scenes.RunUntil(() => P.plane_state != PLANE_STATE.STAY, 10f));
     }
 
+    static void WinLevelOne()
+    {
+        Play.Boot();
+        Play.Level(1);
+        TakeOff();
+        Scenes.Drag(0f, -1f);
+        Assert.True(Scenes.RunUntil(() => State == GAME_STATE.WIN, 30f));
+    }
+
     static Vector3 Flown(float seconds)
     {
         Vector3 from = P.transform.position;
@@ -136,11 +145,7 @@ public class FlightTests
     [Fact]
     public void LevelOneIsWonByClimbingTo15()
     {
-        Play.Boot();
-        Play.Level(1);
-        TakeOff();
-        Scenes.Drag(0f, -1f);
-        Assert.True(Scenes.RunUntil(() => State == GAME_STATE.WIN, 30f));
+        WinLevelOne();
         Assert.True(P.transform.position.y >= 15f);
         Assert.Equal("GameWin", AndroidJavaObject.calls.Last());
         Assert.Equal("win", SoundManager.Instance.SoundPlayer.played.Last().name);
@@ -266,10 +271,7 @@ public class FlightTests
         Assert.Equal((PLANE_STATE.STAY, 0f), (P.plane_state, P.transform.position.z));
 
         Play.Boot();
-        Scenes.main.btn_start();
-        Scenes.Run(0.1f);
-        Scenes.selectAirPlane.Btn_Freedom();
-        Scenes.Run(0.1f);
+        Play.Free();
         UI.Btn_Restart();
         Scenes.Run(0.1f);
         Assert.Equal("Freedom", SceneManager.sceneName);
@@ -279,11 +281,7 @@ public class FlightTests
     [Fact]
     public void NextMovesOnAfterAWinAndAsksTheActivityAfterALoss()
     {
-        Play.Boot();
-        Play.Level(1);
-        TakeOff();
-        Scenes.Drag(0f, -1f);
-        Assert.True(Scenes.RunUntil(() => State == GAME_STATE.WIN, 30f));
+        WinLevelOne();
         UI.Btn_Next();
         Scenes.Run(0.1f);
         Assert.Equal(("Game", 2), (SceneManager.sceneName, Common.cur_lv));
@@ -308,10 +306,7 @@ public class FlightTests
     public void FreeFlightUsesLevelOneWithFullFuelNoTextsAndNoWinByClimbing()
     {
         Play.Boot();
-        Scenes.main.btn_start();
-        Scenes.Run(0.1f);
-        Scenes.selectAirPlane.Btn_Freedom();
-        Scenes.Run(0.1f);
+        Play.Free();
         Assert.Equal(1, Common.cur_lv);
         Assert.Equal(1f, speedmeter.Instance.oil_spr.fillAmount, 2);
         Assert.False(UI.tex_lv.gameObject.activeSelf || UI.tex_mssion.gameObject.activeSelf);

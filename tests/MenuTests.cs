@@ -16,8 +16,7 @@ public class MenuTests
         Assert.Equal("Main", SceneManager.sceneName);
         Assert.Equal(new[] { "ChangeLanguage" }, AndroidJavaObject.calls);
         GameController controller = GameController.Instance;
-        Scenes.main.btn_start();
-        Scenes.Run(0.1f);
+        Play.PlaneChoice();
         Assert.Equal("SelectAirPlane", SceneManager.sceneName);
         Assert.True(controller);
         Assert.Same(controller, GameController.Instance);
@@ -35,8 +34,7 @@ public class MenuTests
         Scenes.main.btn_exit();
         Scenes.Run(1f);
         Assert.Equal("Main", SceneManager.sceneName);
-        Scenes.main.btn_start();
-        Scenes.Run(0.1f);
+        Play.PlaneChoice();
         Assert.Equal(new[] { "ChangeLanguage", "ExitGame", "StartGame" }, AndroidJavaObject.calls);
         Assert.Equal("SelectAirPlane", SceneManager.sceneName);
 
@@ -108,8 +106,7 @@ public class MenuTests
     public void PlaneChoiceShowsOneModelAndOnlyTheActivityAnswerUnlocksALockedPlane()
     {
         Play.Boot();
-        Scenes.main.btn_start();
-        Scenes.Run(0.1f);
+        Play.PlaneChoice();
         SelectAirPlane s = Scenes.selectAirPlane;
         string Badge() { return new[] { "chosen", "unlocked", "locked" }[Enumerable.Range(0, 3).Single(i => Play.Shown(s.Img_Choose, i))]; }
         int Model() { return Enumerable.Range(0, 6).Single(i => Play.Shown(s.AirPlanePar, i)); }
@@ -147,8 +144,7 @@ public class MenuTests
     public void ModePanelOpensAndLeadsToLevelsOrFreeFlight()
     {
         Play.Boot();
-        Scenes.main.btn_start();
-        Scenes.Run(0.1f);
+        Play.PlaneChoice();
         Scenes.selectAirPlane.Btn_OpenMode();
         Assert.True(Scenes.selectAirPlane.Pan_Mode.activeSelf);
         Scenes.selectAirPlane.Btn_CloseMode();
@@ -158,10 +154,7 @@ public class MenuTests
         Assert.Equal(("Freedom", GAME_MODE.GAME_FREE), (SceneManager.sceneName, GameController.Instance.game_mode));
 
         Play.Boot();
-        Scenes.main.btn_start();
-        Scenes.Run(0.1f);
-        Scenes.selectAirPlane.Btn_SeletLv();
-        Scenes.Run(0.1f);
+        Play.LevelChoice();
         Assert.Equal(("SelectLv", GAME_MODE.GAME_LV), (SceneManager.sceneName, GameController.Instance.game_mode));
     }
 
@@ -171,10 +164,7 @@ public class MenuTests
     {
         Play.Boot();
         Common.is_CN = false;
-        Scenes.main.btn_start();
-        Scenes.Run(0.1f);
-        Scenes.selectAirPlane.Btn_SeletLv();
-        Scenes.Run(0.1f);
+        Play.LevelChoice();
         SelectLv s = Scenes.selectLv;
         Image Tile(int lv) { return s.pan_selectLv.GetChild(lv - 1).GetComponent<Image>(); }
         string Task(int lv) { return s.pan_selectLv.GetChild(lv - 1).GetChild(1).GetComponent<Text>().text; }
@@ -198,10 +188,7 @@ public class MenuTests
         Assert.Equal(("Game", 2), (SceneManager.sceneName, Common.cur_lv));
 
         Play.Boot();
-        Scenes.main.btn_start();
-        Scenes.Run(0.1f);
-        Scenes.selectAirPlane.Btn_SeletLv();
-        Scenes.Run(0.1f);
+        Play.LevelChoice();
         Assert.Equal("任务：成功起飞", Scenes.selectLv.pan_selectLv.GetChild(0).GetChild(1).GetComponent<Text>().text);
         Scenes.selectLv.Btn_BackHome();
         Scenes.Run(0.1f);

@@ -28,14 +28,31 @@ static class Play
         Save.SavePlaneJson(d);
     }
 
+    public static void PlaneChoice()
+    {
+        Scenes.main.btn_start();
+        Scenes.Run(0.1f);
+    }
+
+    public static void LevelChoice()
+    {
+        PlaneChoice();
+        Scenes.selectAirPlane.Btn_SeletLv();
+        Scenes.Run(0.1f);
+    }
+
+    public static void Free()
+    {
+        PlaneChoice();
+        Scenes.selectAirPlane.Btn_Freedom();
+        Scenes.Run(0.1f);
+    }
+
     /// <summary>Through Start, level mode and the level choice into level lv, taken as unlocked.</summary>
     public static void Level(int lv)
     {
         Unlock(lv);
-        Scenes.main.btn_start();
-        Scenes.Run(0.1f);
-        Scenes.selectAirPlane.Btn_SeletLv();
-        Scenes.Run(0.1f);
+        LevelChoice();
         Scenes.selectLv.SelectLevel(lv);
         Scenes.Run(0.1f);
     }
