@@ -26,15 +26,13 @@ Scenes.main.btn_start();
 Scenes.Run(0.5f);
 
 ShowPlane();
-Console.WriteLine("> right arrow");
-Scenes.selectAirPlane.Btn_Right();
-ShowPlane();
-Console.WriteLine("> choose");
-Scenes.selectAirPlane.Btn_Choose();
-ShowPlane();
-Console.WriteLine("> left arrow");
-Scenes.selectAirPlane.Btn_Left();
-ShowPlane();
+SelectAirPlane planes = Scenes.selectAirPlane;
+foreach (var (button, press) in new (string, Action)[] { ("right arrow", planes.Btn_Right), ("choose", planes.Btn_Choose), ("left arrow", planes.Btn_Left) })
+{
+    Console.WriteLine("> " + button);
+    press();
+    ShowPlane();
+}
 Console.WriteLine("> mode");
 Scenes.selectAirPlane.Btn_OpenMode();
 if (choice == "free")
