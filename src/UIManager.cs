@@ -165,13 +165,15 @@ public class UIManager : MonoBehaviour
     }
         
     /// <summary>
-    /// Unlike Btn_Next, this raises cur_lv without checking it against game_text.Length.
+    /// As Btn_Next after a win: Main after the last level, otherwise cur_lv moves on by one.
     /// </summary>
     public void JumpLv()
     {
         SoundManager.Instance.StopSound();
         SoundManager.Instance.PlaySound("Button");
         Time.timeScale = 1;
+        if (Common.cur_lv >= Common.game_text.Length)
+        { SceneManager.LoadScene("Main"); return; }
         Common.cur_lv++;
         SceneManager.LoadScene("Game");
     }

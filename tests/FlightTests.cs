@@ -277,7 +277,7 @@ public class FlightTests
         Assert.Equal("Freedom", SceneManager.sceneName);
     }
 
-    // Job 18: after a loss only the activity's answer JumpLv moves on
+    // Job 18: after a loss only the activity's answer JumpLv moves on, to Main after the last level
     [Fact]
     public void NextMovesOnAfterAWinAndAsksTheActivityAfterALoss()
     {
@@ -299,6 +299,11 @@ public class FlightTests
         Scenes.Run(0.1f);
         Assert.Equal(3, Common.cur_lv);
         Assert.NotSame(lost, P);
+
+        Play.Level(10);
+        UI.gameObject.SendMessage("JumpLv");
+        Scenes.Run(0.1f);
+        Assert.Equal(("Main", 10), (SceneManager.sceneName, Common.cur_lv));
     }
 
     // Job 19, with the rule that altitude stops at 200
