@@ -300,6 +300,7 @@ public class FlightTests
         Assert.Equal(3, Common.cur_lv);
         Assert.NotSame(lost, P);
 
+        Play.Boot();
         Play.Level(10);
         UI.gameObject.SendMessage("JumpLv");
         Scenes.Run(0.1f);
