@@ -32,7 +32,6 @@ public class FlightTests
         return P.transform.position - from;
     }
 
-    // Job 9
     [Fact]
     public void PlaneRollsTakesOffAndFollowsThrottleAndStick()
     {
@@ -68,7 +67,7 @@ public class FlightTests
         Assert.NotEqual(GAME_STATE.LOSE, State);
     }
 
-    // Job 9's falls: too slow, or out of fuel after the warning
+    // Too slow, or out of fuel after the warning
     [Fact]
     public void PlaneFallsWhenTooSlowOrOutOfFuel()
     {
@@ -90,7 +89,6 @@ public class FlightTests
         Assert.True(speedmeter.Instance.oil_num <= 0f);
     }
 
-    // Job 10
     [Fact]
     public void StickGivesUnitDirectionKeepsKnobWithinHalfTheWidthAndRecentres()
     {
@@ -108,7 +106,7 @@ public class FlightTests
         Assert.Equal((0f, 0f, 0f), (stick.stickPos.x, stick.stickPos.y, stick.content.localPosition.magnitude));
     }
 
-    // Job 11, with the rule that a countdown at 0 makes the plane fall and the crash then loses
+    // Also: a countdown at 0 makes the plane fall and the crash then loses
     [Fact]
     public void HudShowsLevelTaskClockHeightAndTheCameraFollows()
     {
@@ -141,7 +139,7 @@ public class FlightTests
         Assert.Equal("GameLose", AndroidJavaObject.calls.Last());
     }
 
-    // Job 12, with the rules that the panel waits two seconds and only a round's first result counts
+    // Also: the panel waits two seconds and only a round's first result counts
     [Fact]
     public void LevelOneIsWonByClimbingTo15()
     {
@@ -165,7 +163,6 @@ public class FlightTests
         Assert.Single(AndroidJavaObject.calls, c => c == "GameWin");
     }
 
-    // Job 13
     [Fact]
     public void LevelTwoIsWonByPassingTheMountainRange()
     {
@@ -180,7 +177,7 @@ public class FlightTests
         Assert.True(Save.LoadPlaneJson().level_lock_data[2]);
     }
 
-    // Job 14, with the rule that Next after the last level goes to Main
+    // Also: Next after the last level goes to Main
     [Fact]
     public void ScorePointsAreShownOneByOneWithTheGuidePointerAndTheLastWins()
     {
@@ -219,7 +216,6 @@ public class FlightTests
         Assert.Equal("Main", SceneManager.sceneName);
     }
 
-    // Job 15
     [Fact]
     public void HittingTheGroundLoses()
     {
@@ -236,7 +232,6 @@ public class FlightTests
         Assert.Same(UI.Spr_Lose, UI.Panel_GameOver.GetComponent<Image>().sprite);
     }
 
-    // Job 16
     [Fact]
     public void PauseFreezesTimeResumeGoesOnBackHomeGoesToMain()
     {
@@ -256,7 +251,6 @@ public class FlightTests
         Assert.Equal(("Main", 1f), (SceneManager.sceneName, Time.timeScale));
     }
 
-    // Job 17
     [Fact]
     public void RestartReloadsGameOrFreedom()
     {
@@ -277,7 +271,7 @@ public class FlightTests
         Assert.Equal("Freedom", SceneManager.sceneName);
     }
 
-    // Job 18: after a loss only the activity's answer JumpLv moves on, to Main after the last level
+    // After a loss only the activity's answer JumpLv moves on, to Main after the last level
     [Fact]
     public void NextMovesOnAfterAWinAndAsksTheActivityAfterALoss()
     {
@@ -307,7 +301,7 @@ public class FlightTests
         Assert.Equal(("Main", 10), (SceneManager.sceneName, Common.cur_lv));
     }
 
-    // Job 19, with the rule that altitude stops at 200
+    // Also: altitude stops at 200
     [Fact]
     public void FreeFlightUsesLevelOneWithFullFuelNoTextsAndNoWinByClimbing()
     {

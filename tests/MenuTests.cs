@@ -8,7 +8,6 @@ public class MenuTests
 {
     static Sprite Spr(string path) { return Resources.Load<Sprite>(path); }
 
-    // Job 1
     [Fact]
     public void SplashMovesToMainAndGameControllerLivesOnWithBothSpriteSets()
     {
@@ -25,7 +24,7 @@ public class MenuTests
         Assert.Same(Spr("EN/title"), controller.Find_Spr("title"));
     }
 
-    // Job 2, and job 4's rule that with sound off music does not start
+    // Also: with sound off music does not start
     [Fact]
     public void TitleScreenPreloadsPlaneChoiceAndTellsTheActivityStartAndExit()
     {
@@ -44,7 +43,6 @@ public class MenuTests
         Assert.True(Play.Shown(Scenes.main.sound, 1));
     }
 
-    // Job 3
     [Fact]
     public void LanguageChoicesSwapTheScreensImagesAndTheActivityAnswerSetsIt()
     {
@@ -71,7 +69,6 @@ public class MenuTests
         Assert.True(Common.is_CN);
     }
 
-    // Job 4
     [Fact]
     public void SoundSwitchOnMainAndInFlight()
     {
@@ -101,7 +98,6 @@ public class MenuTests
         Assert.Empty(SoundManager.Instance.SoundPlayer.played);
     }
 
-    // Job 6
     [Fact]
     public void PlaneChoiceShowsOneModelAndOnlyTheActivityAnswerUnlocksALockedPlane()
     {
@@ -139,7 +135,6 @@ public class MenuTests
         Assert.Equal("Main", SceneManager.sceneName);
     }
 
-    // Job 7
     [Fact]
     public void ModePanelOpensAndLeadsToLevelsOrFreeFlight()
     {
@@ -158,7 +153,6 @@ public class MenuTests
         Assert.Equal(("SelectLv", GAME_MODE.GAME_LV), (SceneManager.sceneName, GameController.Instance.game_mode));
     }
 
-    // Job 8
     [Fact]
     public void LevelChoiceShowsTasksAndOnlyTheActivityAnswerUnlocksALockedLevel()
     {

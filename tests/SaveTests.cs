@@ -5,7 +5,7 @@ using Xunit;
 
 public class SaveTests
 {
-    // Job 5: with no file, ten levels and six planes with the first of each unlocked, saved at once.
+    // With no file, ten levels and six planes with the first of each unlocked, saved at once.
     [Fact]
     public void NoFileCreatesFirstLevelAndPlaneUnlockedThenReadsBackWhatWasSaved()
     {
