@@ -28,7 +28,7 @@ public class HitCollision : MonoBehaviour
             other.gameObject.tag = "pass";
             other.gameObject.SetActive(false);
             SoundManager.Instance.PlaySound("pass");
-            Plane.Instance.OpneNextScorePoint();
+            Plane.Instance.OpenNextScorePoint();
         }
     }
 }

@@ -291,7 +291,7 @@ public class Plane : MonoBehaviour
     /// <summary>
     /// Counts a passed score point; the last one wins, otherwise the next child in order is shown.
     /// </summary>
-    public void OpneNextScorePoint()
+    public void OpenNextScorePoint()
     {
 
         pass_score_point_count--;
